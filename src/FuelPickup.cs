@@ -1,0 +1,8 @@
+/*
+ * Empty component that adds no behaviour to its GameObject.
+ */
+using UnityEngine;
+
+public class FuelPickup : MonoBehaviour {
+	
+}
