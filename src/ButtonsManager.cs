@@ -987,6 +987,18 @@ public partial class ButtonsManager : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Called when a Twitter post went through; no button closes the popup, so it goes by itself.
+	/// </summary>
+	void ShowConfirmPopup ()
+	{
+		GameObject confirmPopup = Instantiate(Resources.Load("ConfirmPopup")) as GameObject;
+		confirmPopup.transform.parent = GameObject.Find("Main Camera").transform;
+		confirmPopup.transform.localPosition = new Vector3(0f, 0f, 0.4f);
+		confirmPopup.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+		Destroy(confirmPopup, 2f);
+	}
+	
+	/// <summary>
 	/// Must be called while the Bodykit, Engine and WheelsUp objects are in the scene, since Find
 	/// returns null otherwise; each then shows its current level.
 	/// </summary>
@@ -1019,7 +1031,7 @@ public partial class ButtonsManager : MonoBehaviour {
 				// adsManager is only found on mobile in Start, so the banner call stays behind the
 				// same check.
 				if (!GeneralScript.isPc) {
-					adsManager.ShowBannerAds(AdmobAd.bannerInterfaces.TopPortrait, AdmobAd.BannerAdType.SmartBanner, AdmobAd.AdLayout.Center, 0, 0);
+					adsManager.ShowBannerAds(AdmobAd.bannerInterfaces, AdmobAd.BannerAdType.SmartBanner, AdmobAd.AdLayout.Center, 0, 0);
 				}
 			}
 		}

@@ -168,12 +168,12 @@ public class GeneralScript : MonoBehaviour
             buttonManager.SetUpgrades();
         }
 
-        // Runs every frame while loadinWasDestroy stays set, so startSound is called each frame
-        // outside Level1.
+        // Starts the menu sound once the start-up loading screen is gone, outside Level1.
         if (Application.loadedLevelName != "Level1")
         {
             if (DestroyLoading.loadinWasDestroy)
             {
+                DestroyLoading.loadinWasDestroy = false;
                 startSound();
             }
             
