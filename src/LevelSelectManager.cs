@@ -134,7 +134,17 @@ public class LevelSelectManager : MonoBehaviour {
             }
             LevelManager.gofromLevel = false;
             ButtonsManager.interfataDeschisa = true;
-            GenerateWorldLevelBtns(LevelManager.lumeCurent);
+            // Until the game is rated, the rate prompt takes the place of the level grid; Rate and
+            // Later build the grid.
+            if (GeneralScript.wasRated == 0)
+            {
+                rateScreen = Instantiate(Resources.Load("RateScreen")) as GameObject;
+                rateScreen.transform.parent = transform;
+                rateScreen.transform.position = new Vector3(0, 0, 5.2f);
+                rateScreenIsOn = true;
+            }
+            else
+                GenerateWorldLevelBtns(LevelManager.lumeCurent);
             // The world buttons were just built by GenerateWorldBtns, so they are removed here.
             DestroyBtns(world);
             back_btn.SetActive(true);
