@@ -51,7 +51,7 @@ public static class Game
 		{
 			case "wait": Engine.Run(Number(arg)); break;
 			case "tap": Vector3 p; if (Spot(arg, out p)) Click(p); break;
-			case "point": if (Spot(arg, out p)) { Input.mousePosition = p; Engine.Frame(); } break;
+			case "point": if (Spot(arg, out p)) { Input.mousePosition = p; Engine.Run(2 * Engine.FrameLength); } break;
 			case "click": Click(new Vector3(Number(args[0]), Screen.height - Number(args[1]), 0)); break;
 			case "press": Press(arg); break;
 			case "type": Type(arg); break;
@@ -98,8 +98,10 @@ public static class Game
 		if (mobile) Input.touchList.Add(new UnityEngine.Touch { position = p, phase = phase, deltaPosition = delta });
 	}
 
+	// A mouse moves to the spot before it presses, so the move is no drag (Mouse X/Y while held).
 	static void Click(Vector3 p)
 	{
+		if (!mobile && Input.mousePosition != p) { Input.mousePosition = p; Engine.Frame(); }
 		Input.mousePosition = p;
 		Input.mouseButton = true;
 		Touch(p, TouchPhase.Began, Vector2.zero);
@@ -159,10 +161,13 @@ public static class Game
 	// Clicks the GUI element drawn with that text (a button, or a texture by its name).
 	static void Press(string label)
 	{
-		GUI.Element found = GUI.drawn.Find(e => e.kind == "button" && e.text == label) ?? GUI.drawn.Find(e => e.text == label);
+		GUI.Element found = GUI.drawn.Find(e => e.kind == "button" && Says(e, label)) ?? GUI.drawn.Find(e => Says(e, label));
 		if (found == null) Engine.Print("! nothing drawn as " + label);
 		else Click(new Vector3(found.rect.center.x, Screen.height - found.rect.center.y, 0));
 	}
+
+	// A label on two lines is typed with a space for the line break.
+	static bool Says(GUI.Element e, string label) { return e.text != null && e.text.Replace('\n', ' ') == label; }
 
 	// Types into the focused text field; with none focused, the first one drawn is clicked first.
 	static void Type(string text)

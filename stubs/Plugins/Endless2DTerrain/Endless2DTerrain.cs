@@ -54,7 +54,8 @@ public class TerrainDisplayer : MonoBehaviour {
 	public float spacing = 40f, firstAt = 60f;
 
 	GameObject car;
-	Queue<GameObject> laid = new Queue<GameObject>(), placed = new Queue<GameObject>();
+	Queue<GameObject> laid = new Queue<GameObject>();
+	List<GameObject> placed = new List<GameObject>();
 	float builtTo = float.NaN, nextAt = float.NaN;
 	int nextPrefab;
 
@@ -69,7 +70,13 @@ public class TerrainDisplayer : MonoBehaviour {
 		while (laid.Count > 0 && laid.Peek().transform.position.x + Segment / 2 < x - Behind) Destroy(laid.Dequeue());
 		if (float.IsNaN(nextAt)) nextAt = firstAt;
 		for (; prefabs.Length > 0 && nextAt < builtTo; nextAt += spacing) Place(prefabs[nextPrefab++ % prefabs.Length], nextAt);
-		while (placed.Count > 0 && (!placed.Peek() || placed.Peek().transform.position.x < x - Behind)) PrefabManager.Pool.Remove(placed.Dequeue());
+		// Each placed object goes back to the pool once the car is far past it (a coin taken early
+		// may already be back in play further on).
+		placed.RemoveAll(go => {
+			if (go && go.transform.position.x >= x - Behind) return false;
+			PrefabManager.Pool.Remove(go);
+			return true;
+		});
 		Announce();
 	}
 
@@ -88,7 +95,7 @@ public class TerrainDisplayer : MonoBehaviour {
 		go.transform.position = PrefabManager.FindLocationAlongTerrain(x);
 		ResetPrefab reset = go.GetComponent<ResetPrefab>();
 		if (reset) reset.ResetPrefabPos();
-		placed.Enqueue(go);
+		if (!placed.Contains(go)) placed.Add(go);
 	}
 
 	// LevelManager places a sign (and advances currentSemn) or the finish when it sees a flag.

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK: FB answers each call through FBResult on a later frame, from a
 // small graph (graph.json, shipped beside this file) that the game's posts change (scores,
-// requests). Offline every call fails with an Error; each call prints a "[FB] ..." line.
+// requests). Offline every call fails with an Error (Text the error body {"error":{"message":...}});
+// each call prints a "[FB] ..." line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -148,7 +149,8 @@ public static class FB {
 
 	static void Answer(string what, FacebookDelegate callback, string text, string error = null) {
 		Engine.Print("[FB] " + what + (error == null ? "" : " -> error: " + error));
-		FBResult result = error == null ? new FBResult(text, null) : new FBResult("", error);
+		// A failure carries the Graph API's error body as its Text, as the real service answers.
+		FBResult result = error == null ? new FBResult(text, null) : new FBResult(J(Obj("error", Obj("message", error))), error);
 		Engine.Later(() => { if (callback != null) callback(result); });
 	}
 
