@@ -90,7 +90,11 @@ static class Menus
 		Engine.RegisterPrefab("Upgrade", Upgrade);
 		Engine.RegisterPrefab("UpgradeDecor", root =>
 		{
-			Build.Obj("Plat", root, 0, 0, 5).AddComponent<MeshRenderer>();
+			GameObject plat = Build.Obj("Plat", root, 0, 0, 5);
+			plat.AddComponent<MeshRenderer>();
+			BoxCollider floor = plat.AddComponent<BoxCollider>();
+			floor.center = new Vector3(0, -0.1f, 0);
+			floor.size = new Vector3(6, 0.2f, 6);
 			Build.Truck(Build.Obj("MainCar", root, 0, 0, 5), true).AddComponent<EnableDisableParts>();
 		});
 
@@ -138,7 +142,8 @@ static class Menus
 	}
 
 	// Scene 2; scene 1 is the same with the objects that persist from it. "Main CameraAll" films the
-	// truck (following it, or orbiting the upgrade platform); "Main Camera" holds the menus still.
+	// truck (following it on its road below the menus, or orbiting the upgrade platform); "Main
+	// Camera" holds the menus still.
 	static void Interfaces()
 	{
 		GameObject cameraAll = Build.Obj("Main CameraAll", null, 0, 1, -5);
@@ -149,9 +154,10 @@ static class Menus
 		GameObject cam = Build.Obj("Main Camera", null);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
-		GameObject car = Build.Truck(Build.Obj("MainCar", null), true);
+		GameObject car = Build.Truck(Build.Obj("MainCar", null, 0, -10, 0), true);
 		car.AddComponent<EnableDisableParts>();
 		Build.Obj("Background", null).AddComponent<TitleScreenBackGround>().player = car;
+		Build.Obj("Road", null, 0, -10.5f, 0).AddComponent<BoxCollider>().size = new Vector3(100000, 1, 40);
 		Build.Obj("target", null, 0, 0, 20);
 		Build.Obj("BackgroundCamera", null, 0, 5, 0).AddComponent<InterfacesCamera>();
 	}

@@ -166,20 +166,27 @@ namespace UnityEngine
 			{
 				Rigidbody body = go.rigidbody;
 				if (body == null || !go.activeInHierarchy) continue;
-				float speed = 0;
+				float speed = 0, gap = float.MaxValue;
 				int count = 0;
+				RaycastHit ground;
 				foreach (WheelCollider w in go.GetComponentsInChildren<WheelCollider>())
 				{
 					if (!w.enabled || !w.gameObject.activeInHierarchy) continue;
 					w.Spin(dt);
 					speed += w.surfaceSpeed;
 					count++;
+					if (Raycast(w.transform.TransformPoint(w.center), Vector3.down, out ground, w.radius + 10)) gap = Math.Min(gap, ground.distance - w.radius);
 				}
-				if (count > 0)
+				// On wheels: driven along its forward, a push aside dies away, and it falls back onto
+				// the ground below its wheels.
+				if (count > 0 && dt > 0)
 				{
 					Vector3 forward = go.transform.forward;
 					Vector3 aside = body.velocity - forward * Vector3.Dot(body.velocity, forward);
-					body.velocity = forward * (speed / count) + aside * (dt > 0 ? 0.9f : 1);
+					float fall = aside.y - 9.81f * dt;
+					if (gap < float.MaxValue && fall * dt < -gap) fall = -gap / dt;
+					aside.y = 0;
+					body.velocity = forward * (speed / count) + aside * 0.9f + Vector3.up * fall;
 				}
 				go.transform.position += body.velocity * dt;
 			}
