@@ -219,12 +219,12 @@ static class Menus
 		Build.Label("WheelsPrice", root, 0, 0.12f, 0);
 		Part(Build.Box("Bodykit", root, 0.6f, 0.25f, 0, 0.3f, 0.12f)).AddComponent<UpgradeBodykit>();
 		Build.Label("BodykitPrice", root, 0.6f, 0.12f, 0);
-		GameObject start = Build.Box("play_Start", root, 0.75f, -0.4f, 0, 0.25f, 0.1f);
-		ButtonPress press = start.AddComponent<ButtonPress>();
-		start.AddComponent<SpriteRenderer>().sprite = press.onUp = new Sprite { name = "StartUp" };
-		press.onDown = new Sprite { name = "StartDown" };
+		Build.Box("play_Start", root, 0.75f, -0.4f, 0, 0.25f, 0.1f);
 		Build.Box("button_Back", root, -0.85f, 0.45f, 0, 0.15f, 0.08f);
-		Build.Box("GetFreeCoins", root, 0.3f, -0.4f, 0, 0.25f, 0.1f);
+		GameObject coins = Build.Box("GetFreeCoins", root, 0.3f, -0.4f, 0, 0.25f, 0.1f);
+		ButtonPress press = coins.AddComponent<ButtonPress>();
+		coins.AddComponent<SpriteRenderer>().sprite = press.onUp = new Sprite { name = "FreeCoinsUp" };
+		press.onDown = new Sprite { name = "FreeCoinsDown" };
 		Build.Box("MoreGamesUpgrades", root, -0.3f, -0.4f, 0, 0.25f, 0.1f).AddComponent<MousePointer>();
 	}
 

@@ -56,7 +56,8 @@ public class HelperTests
 	}
 
 	// J20 on PC: the hand follows the mouse over the pointer buttons and goes when it leaves, the
-	// pointed hover icon shrinks, and the cursor manager sets each cursor once.
+	// pointed hover icon shrinks, the cursor manager sets each cursor once, and a click shows the
+	// pressed sprite.
 	[Fact]
 	public void PointerFeedbackOnPc()
 	{
@@ -83,10 +84,12 @@ public class HelperTests
 		cursors.SetDefaultCursor();
 		cursors.SetDefaultCursor();
 		Assert.Equal(new string[] { "[cursor] CursorDefault", "[cursor] CursorHover", "[cursor] CursorDefault" }, Play.Log.FindAll(l => l.StartsWith("[cursor]")));
+		Play.Do("tap button_Continue", "wait 2", "tap GetFreeCoins");
+		Assert.Equal("FreeCoinsDown", Play.Find<SpriteRenderer>("GetFreeCoins").sprite.name);
 	}
 
-	// J20 on the phone: a finger on a hover icon shrinks it until it lifts; a finger on the start
-	// button shows its pressed sprite until it is gone.
+	// J20 on the phone: a finger on a hover icon shrinks it until it lifts; a finger on the free
+	// coins button shows its pressed sprite until it is gone.
 	[Fact]
 	public void PressFeedbackOnMobile()
 	{
@@ -101,16 +104,16 @@ public class HelperTests
 		Assert.Equal(Vector3.one, GameObject.Find("StatsIcon").transform.localScale);
 
 		Play.Do("press ButonClose", "wait 1", "tap button_Continue", "wait 2");
-		SpriteRenderer start = Play.Find<SpriteRenderer>("play_Start");
-		Finger("play_Start", TouchPhase.Began);
-		Assert.Equal("StartDown", start.sprite.name);
+		SpriteRenderer coins = Play.Find<SpriteRenderer>("GetFreeCoins");
+		Finger("GetFreeCoins", TouchPhase.Began);
+		Assert.Equal("FreeCoinsDown", coins.sprite.name);
 		Finger("Engine", TouchPhase.Moved);
-		Assert.Equal("StartUp", start.sprite.name);
-		Finger("play_Start", TouchPhase.Moved);
-		Assert.Equal("StartDown", start.sprite.name);
+		Assert.Equal("FreeCoinsUp", coins.sprite.name);
+		Finger("GetFreeCoins", TouchPhase.Moved);
+		Assert.Equal("FreeCoinsDown", coins.sprite.name);
 		Input.touchList.Clear();
 		Play.Do("wait 0.1");
-		Assert.Equal("StartUp", start.sprite.name);
+		Assert.Equal("FreeCoinsUp", coins.sprite.name);
 	}
 
 	// J21: the corner groups, the HUD panels and the pause menu's sound corner sit where their flags

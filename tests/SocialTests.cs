@@ -57,7 +57,7 @@ public class SocialTests
 		Play.Start("Main", mobile: true);
 		Play.Find<AdvertisementManager>("AdvertisementManager").showGuiButtons = true;
 		Play.Do("wait 0.1", "press Close ads");
-		Assert.Equal(0, Play.Log.FindAll(l => l.StartsWith("[AdMob] destroy")).Count);
+		Assert.Empty(Play.Log.FindAll(l => l.StartsWith("[AdMob] destroy")));
 		Play.Do("press Show Banner Ads");
 		Assert.True(Play.Printed("[AdMob] show banner ad-unit/in-game Banner at Top offset 0,10"));
 		Play.Do("press Close ads", "press Close ads");
