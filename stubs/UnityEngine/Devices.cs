@@ -76,7 +76,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return Engine.deltaTime; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameLength; } }
-		public static float time { get { return Engine.time; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
 	}
 
