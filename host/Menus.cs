@@ -20,6 +20,7 @@ static class Menus
 			general.AddComponent<SoundManager>();
 			general.AddComponent<ButtonsManager>();
 			general.AddComponent<FbFunctions>();
+			general.AddComponent<FbEvents>();
 			general.AddComponent<CustomTween>();
 			GameObject cursors = new GameObject("CursorManager");
 			cursors.AddComponent<dontDestroy>();

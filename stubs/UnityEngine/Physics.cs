@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: every collider is a world-aligned box, raycasts find the nearest
 // box a ray enters, triggers fire when boxes begin to overlap, and Rigidbody with WheelCollider is
-// a plain wheel drive, not a physics engine.
+// a plain wheel drive, not a physics engine (a body on wheels only falls back onto the ground).
 using System;
 using System.Collections.Generic;
 
@@ -201,7 +201,7 @@ namespace UnityEngine
 				foreach (Collider b in all)
 				{
 					Rigidbody br = b.attachedRigidbody;
-					if (a == b || (ar == null && br == null) || ar == br || !a.enabled || !b.enabled || !ab.Intersects(b.bounds)) continue;
+					if (a == b || !a.enabled || !b.enabled || !ab.Intersects(b.bounds)) continue;
 					long key = a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
 					if (!now.Add(key) || touching.Contains(key)) continue;
 					Tell(a, b, ar);
