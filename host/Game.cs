@@ -7,10 +7,11 @@ using UnityEngine;
 
 public static class Game
 {
+	public const string DefaultUrl = "http://www.example.com/truck-attack/index.html";
 	public static bool mobile;
 
 	// A fresh engine with the project's settings, scenes and prefabs.
-	public static void Boot(bool isMobile = false, string prefsFile = null, bool offline = false, string url = "http://www.example.com/truck-attack/index.html")
+	public static void Boot(bool isMobile = false, string prefsFile = null, bool offline = false, string url = DefaultUrl)
 	{
 		Engine.Reset();
 		mobile = isMobile;
@@ -163,8 +164,11 @@ public static class Game
 	{
 		GUI.Element found = GUI.drawn.Find(e => e.kind == "button" && Says(e, label)) ?? GUI.drawn.Find(e => Says(e, label));
 		if (found == null) Engine.Print("! nothing drawn as " + label);
-		else Click(new Vector3(found.rect.center.x, Screen.height - found.rect.center.y, 0));
+		else ClickGui(found.rect);
 	}
+
+	// GUI rects count y from the top, the mouse from the bottom.
+	static void ClickGui(Rect rect) { Click(new Vector3(rect.center.x, Screen.height - rect.center.y, 0)); }
 
 	// A label on two lines is typed with a space for the line break.
 	static bool Says(GUI.Element e, string label) { return e.text != null && e.text.Replace('\n', ' ') == label; }
@@ -173,7 +177,7 @@ public static class Game
 	static void Type(string text)
 	{
 		GUI.Element field = GUI.drawn.Find(e => e.kind == "field");
-		if (!GUI.hasFocus && field != null) Click(new Vector3(field.rect.center.x, Screen.height - field.rect.center.y, 0));
+		if (!GUI.hasFocus && field != null) ClickGui(field.rect);
 		GUI.typed = text;
 		Engine.Frame();
 	}

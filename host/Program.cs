@@ -7,7 +7,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string scene = "Preloader", prefs = null, url = "http://www.example.com/truck-attack/index.html";
+		string scene = "Preloader", prefs = null, url = Game.DefaultUrl;
 		bool mobile = false, offline = false;
 		for (int i = 0; i < args.Length; i++)
 		{

@@ -1,7 +1,6 @@
 // Test helper: a fresh game (engine, scenes, and the scripts' statics as they were at first load),
 // driven by the host's own commands, with what it prints collected.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -62,12 +61,5 @@ static class Play
 			}
 	}
 
-	static object Copy(object value)
-	{
-		if (value is Array) return ((Array)value).Clone();
-		if (!(value is IList)) return value;
-		IList copy = (IList)Activator.CreateInstance(value.GetType());
-		foreach (object item in (IList)value) copy.Add(item);
-		return copy;
-	}
+	static object Copy(object value) { return value is Array ? ((Array)value).Clone() : value; }
 }

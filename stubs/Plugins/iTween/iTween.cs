@@ -3,13 +3,10 @@
 // end value exactly, sends oncomplete to oncompletetarget and removes itself.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
 	public enum EaseType { linear }
-
-	static List<iTween> running = new List<iTween>();
 
 	string kind;
 	Vector3[] pts;
@@ -85,11 +82,9 @@ public class iTween : MonoBehaviour {
 
 	// Replaces a running tween of the same kind on go, then starts the new one.
 	static iTween Launch(GameObject go, Hashtable h, string kind, bool from, bool local, Vector3 cur, Vector3[] to) {
-		foreach (iTween r in running)
-			if (r && !r.stopped && r.gameObject == go && r.kind == kind) { r.stopped = true; Destroy(r); }
-		running.RemoveAll(r => !r || r.stopped);
+		foreach (iTween r in go.GetComponentsInChildren<iTween>())
+			if (!r.stopped && r.gameObject == go && r.kind == kind) { r.stopped = true; Destroy(r); }
 		iTween tw = go.AddComponent<iTween>();
-		running.Add(tw);
 		tw.kind = kind;
 		tw.local = local;
 		tw.time = F(h, "time", 1);
