@@ -16,7 +16,7 @@ static class DebugScenes
 			test.friendsPictures = new MeshRenderer[3];
 			for (int i = 0; i < 3; i++) test.friendsPictures[i] = Build.Obj("FriendPicture" + (i + 1), test.all).AddComponent<MeshRenderer>();
 		});
-		Engine.RegisterScene("HeyzapTest", () => new GameObject("Heyzaptest").AddComponent<Heyzaptest>().heyZapId = "truck-attack-test");
+		Engine.RegisterScene("HeyzapTest", () => new GameObject("Heyzaptest").AddComponent<Heyzaptest>().heyZapId = "heyzap-test");
 		Engine.RegisterScene("TwitterTest", () => new GameObject("TwitterSNSTest").AddComponent<TwitterSNSTest>());
 	}
 }

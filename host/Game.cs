@@ -7,14 +7,15 @@ using UnityEngine;
 
 public static class Game
 {
-	public const string DefaultUrl = "http://www.example.com/truck-attack/index.html";
-	public static bool mobile;
+	public const string DefaultUrl = "http://www.example.com/game/index.html";
+	public static bool mobile, adButtons;
 
 	// A fresh engine with the project's settings, scenes and prefabs.
-	public static void Boot(bool isMobile = false, string prefsFile = null, bool offline = false, string url = DefaultUrl)
+	public static void Boot(bool isMobile = false, string prefsFile = null, bool offline = false, string url = DefaultUrl, bool showAdButtons = false)
 	{
 		Engine.Reset();
 		mobile = isMobile;
+		adButtons = showAdButtons;
 		GeneralScript.isPc = !isMobile;
 		string[] layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Controls" };
 		layers.CopyTo(LayerMask.names, 0);
@@ -28,16 +29,21 @@ public static class Game
 		DebugScenes.Register();
 	}
 
-	// Starts at a scene and shows its first frame; the race and the level select come after "Main",
-	// as a player gets there.
+	// Starts at a scene and shows its first frame; the race comes after "Main", as a player gets
+	// there: on the phone the start-up ad is closed first, once its close button shows.
 	public static void Start(string scene = "Preloader")
 	{
-		bool afterMain = scene == "Interfaces" || scene == "Level1";
+		bool afterMain = scene == "Level1";
 		Engine.LoadScene(afterMain ? "Main" : scene);
 		Engine.Frame();
 		if (!afterMain) return;
-		// The screen the player leaves from: the upgrade screen's Start, or a race's menu button.
-		GameObject.Find("GeneralScript").GetComponent<GeneralScript>().currentInterface = scene == "Level1" ? "Upgrade" : "LevelSelect";
+		if (mobile)
+		{
+			Engine.Run(1.2f);
+			Press("ButonClose");
+		}
+		// The screen the player leaves from: the upgrade screen's Start.
+		GameObject.Find("GeneralScript").GetComponent<GeneralScript>().currentInterface = "Upgrade";
 		Application.LoadLevel(scene);
 		Engine.Frame();
 	}
@@ -59,8 +65,8 @@ public static class Game
 			case "key": Hold(arg, Engine.FrameLength); break;
 			case "hold": Hold(arg.Substring(0, arg.LastIndexOf(' ')), Number(args[args.Length - 1])); break;
 			case "drag": Drag(Number(args[0]), Number(args[1])); break;
-			case "pause": Engine.Broadcast("OnApplicationPause", true); Engine.Frame(); break;
-			case "resume": Engine.Broadcast("OnApplicationPause", false); Engine.Frame(); break;
+			case "pause": Engine.Broadcast("OnApplicationPause", true); Engine.Paused = true; break;
+			case "resume": Engine.Paused = false; Engine.Broadcast("OnApplicationPause", false); Engine.Frame(); break;
 			case "look": Look(); break;
 			case "quit": Engine.QuitRequested = true; break;
 			default: Engine.Print("! unknown command: " + words[0]); break;

@@ -35,7 +35,7 @@ static class Menus
 				ads.NoInternetPicture = Build.Picture("NoInternetPicture");
 				ads.ButonClose = Build.Picture("ButonClose");
 				ads.loadingTime = 1;
-				ads.showGuiButtons = false;
+				ads.showGuiButtons = Game.adButtons;
 			}
 			Interfaces();
 		});
@@ -57,6 +57,7 @@ static class Menus
 		});
 		Engine.RegisterPrefab("AudioMenu", root =>
 		{
+			Backdrop(root, 0.02f, 2.4f, 1.4f);
 			Build.Box("StopMusic", root, -0.1f, 0.04f, 0, 0.1f, 0.05f);
 			Build.Box("PlayMusic", root, -0.1f, 0.04f, 0, 0.1f, 0.05f);
 			Build.Box("StopFx", root, 0.1f, 0.04f, 0, 0.1f, 0.05f);
@@ -65,18 +66,22 @@ static class Menus
 		});
 		Engine.RegisterPrefab("StatsMenu", root =>
 		{
+			Backdrop(root, 0.02f, 2.4f, 1.4f);
 			Build.Label("StatsTitle", root, 0, 0.1f, 0, "Stats");
 			Build.Box("ShareStats", root, -0.1f, -0.08f, 0, 0.1f, 0.05f);
 			Build.Box("OkStats", root, 0.1f, -0.08f, 0, 0.1f, 0.05f);
 		});
+		// One unit in front of the camera, as the title's buttons: its own stand a little nearer.
 		Engine.RegisterPrefab("ExitScreen", root =>
 		{
-			Build.Label("ExitQuestion", root, 0, 0.1f, 0, "Quit the game?");
-			Build.Box("Yes", root, -0.2f, -0.1f, 0, 0.25f, 0.12f);
-			Build.Box("No", root, 0.2f, -0.1f, 0, 0.25f, 0.12f);
+			Backdrop(root, -0.05f, 2.4f, 1.4f);
+			Build.Label("ExitQuestion", root, 0, 0.1f, -0.1f, "Quit the game?");
+			Build.Box("Yes", root, -0.2f, -0.1f, -0.1f, 0.25f, 0.12f);
+			Build.Box("No", root, 0.2f, -0.1f, -0.1f, 0.25f, 0.12f);
 		});
 		Engine.RegisterPrefab("PopUpBuy", root =>
 		{
+			Backdrop(root, 0.02f, 2.4f, 1.4f);
 			Build.Label("BuyQuestion", root, 0, 0.05f, 0, "Buy this upgrade?");
 			Build.Box("YesBuy", root, -0.08f, -0.05f, 0, 0.1f, 0.05f);
 			Build.Box("NoBuy", root, 0.08f, -0.05f, 0, 0.1f, 0.05f);
@@ -131,11 +136,13 @@ static class Menus
 		}
 		Engine.RegisterPrefab("CongraScreen", root =>
 		{
+			Backdrop(root, 0.3f, 24, 14);
 			Build.Label("CongraText", root, 0, 1, 0, "Congratulations! You finished every level.");
 			Build.Box("closecongra_btn", root, 0, -2.5f, 0, 3, 1.2f, Build.Buttons, 0.2f);
 		});
 		Engine.RegisterPrefab("RateScreen", root =>
 		{
+			Backdrop(root, 0.3f, 24, 14);
 			Build.Label("RateText", root, 0, 1, 0, "Do you like the game? Rate it!");
 			Build.Box("Rate", root, -2, -1.5f, 0, 3, 1.2f, Build.Buttons, 0.2f);
 			Build.Box("Later", root, 2, -1.5f, 0, 3, 1.2f, Build.Buttons, 0.2f);
@@ -161,6 +168,13 @@ static class Menus
 		Build.Obj("Road", null, 0, -10.5f, 0).AddComponent<BoxCollider>().size = new Vector3(100000, 1, 40);
 		Build.Obj("target", null, 0, 0, 20);
 		Build.Obj("BackgroundCamera", null, 0, 5, 0).AddComponent<InterfacesCamera>();
+	}
+
+	// A popup's full-screen box behind its own buttons, on the buttons layer, that takes the taps
+	// meant for what lies behind; its name is no button's.
+	static void Backdrop(GameObject popup, float z, float w, float h)
+	{
+		Build.Box("Backdrop", popup, 0, 0, z, w, h);
 	}
 
 	static void PreloaderButton(GameObject root, float y)

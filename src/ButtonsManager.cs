@@ -175,8 +175,9 @@ public partial class ButtonsManager : MonoBehaviour {
 						// while the press itself is read from buttonPress elsewhere.
 						if (hit.collider.name.Contains("play") || hit.collider.name.Contains("_")) {
 							// The "loading" collider and taps during a camera animation are
-							// skipped, so the overlay is not stacked or shown mid-transition.
-							if (hit.collider.name != "loading" && !cameraAnimation.cameraInAnimation) {
+							// skipped, so the overlay is not stacked or shown mid-transition;
+							// closecongra_btn changes no screen, so it brings no overlay either.
+							if (hit.collider.name != "loading" && hit.collider.name != "closecongra_btn" && !cameraAnimation.cameraInAnimation) {
 								GeneralScript.soundManagerRef.AddFxSound("hitbutton", false, 1f);
 								// The click sound is added before this check, so with effects
 								// muted it is queued and then stopped at once; this pattern

@@ -337,9 +337,9 @@ public class FbFunctions : MonoBehaviour {
 
     /// <summary>
     /// Unity calls this with true on going to background and false on return. The first call after
-    /// OpenFacebookPage marks that the app was left, and a resume with minimized set reruns
-    /// IsPageLiked. Example: open page → pause(true) sets leftApp → the coroutine sees it after 1 s
-    /// and skips the browser → pause(false) rechecks the like.
+    /// OpenFacebookPage marks that the app was left, and a resume with minimized set rechecks the
+    /// like without clearing leftApp. Example: open page → pause(true) sets leftApp → pause(false)
+    /// rechecks the like → the coroutine, paused with the app, sees leftApp and skips the browser.
     /// </summary>
     void OnApplicationPause(bool pause) {
         if (checkIfAppLeft) {
@@ -348,7 +348,7 @@ public class FbFunctions : MonoBehaviour {
         }
         if (!pause && minimized) {
             minimized = false;
-            IsPageLiked(pageToLike);
+            CallLikePageAPI();
         }
     }
     #endregion

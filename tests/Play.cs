@@ -14,10 +14,10 @@ static class Play
 	static Dictionary<FieldInfo, object> statics;
 
 	// Boots the host as `dotnet run --project host` would with those options, and starts the scene.
-	public static List<string> Start(string scene, bool mobile = false, string prefs = null, bool offline = false, string url = "http://www.example.org/games/page.html")
+	public static List<string> Start(string scene, bool mobile = false, string prefs = null, bool offline = false, string url = "http://www.example.org/games/page.html", bool adButtons = false)
 	{
 		RestoreStatics();
-		Game.Boot(mobile, prefs, offline, url);
+		Game.Boot(mobile, prefs, offline, url, adButtons);
 		Log = new List<string>();
 		Engine.Output = Log.Add;
 		Game.Start(scene);
@@ -39,6 +39,10 @@ static class Play
 	public static GeneralScript General { get { return Find<GeneralScript>("GeneralScript"); } }
 
 	public static bool Printed(string line) { return Log.Contains(line); }
+
+	public static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	public static void NoException() { Assert.DoesNotContain(Log, l => l.StartsWith("Exception")); }
 
 	public static string PrefsFile(params string[] lines)
 	{

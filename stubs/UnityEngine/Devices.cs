@@ -8,10 +8,10 @@ using System.Net;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, LeftAlt }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum KeyCode { Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, LeftAlt }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum CursorMode { Auto }
 
 	public static class SleepTimeout
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -216,22 +215,16 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public readonly string url, error;
 		public readonly byte[] bytes = new byte[0];
 		public readonly Texture2D texture = new Texture2D(1, 1);
 
-		// No network here: a file:// address is read, any other ends at once with an error.
+		// No network here: a file:// address is read, any other ends at once with nothing read.
 		public WWW(string url)
 		{
-			this.url = url;
 			texture.name = url;
-			if (!url.StartsWith("file://"))
-			{
-				error = "Could not resolve host: no network";
-				return;
-			}
+			if (!url.StartsWith("file://")) return;
 			try { bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
-			catch (Exception e) { error = e.Message; }
+			catch (Exception) { }
 		}
 		public bool isDone { get { return true; } }
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }

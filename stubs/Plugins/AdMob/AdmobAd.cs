@@ -1,5 +1,5 @@
-// Stand-in for the AdMob ads plugin: records the banner shown (id, type, layout, offset) and the
-// interstitial loaded, and prints what is shown and destroyed.
+// Stand-in for the AdMob ads plugin: records the banner shown (its id) and the interstitial
+// loaded, and prints what is shown and destroyed.
 using UnityEngine;
 
 public class AdmobAd {
@@ -15,9 +15,6 @@ public class AdmobAd {
 
 	public string adUnitId;
 	public string bannerId;
-	public BannerAdType? bannerType;
-	public AdLayout? bannerLayout;
-	public Vector2 bannerOffset;
 	public bool interstitialLoaded;
 
 	public static AdmobAd Instance() {
@@ -31,17 +28,12 @@ public class AdmobAd {
 
 	public void LoadBannerAd(BannerAdType type, AdLayout layout, Vector2 offset, bool isTesting) {
 		bannerId = adUnitId;
-		bannerType = type;
-		bannerLayout = layout;
-		bannerOffset = offset;
 		Engine.Print("[AdMob] show banner " + bannerId + " " + type + " at " + layout + " offset " + offset.x + "," + offset.y);
 	}
 
 	public void DestroyBannerAd() {
 		Engine.Print("[AdMob] destroy banner " + (bannerId ?? "(none)"));
 		bannerId = null;
-		bannerType = null;
-		bannerLayout = null;
 	}
 
 	public void LoadInterstitialAd(bool isTesting) {

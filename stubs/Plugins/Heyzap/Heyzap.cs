@@ -1,6 +1,6 @@
 // Stand-in for the Heyzap ads SDK: show plays the ad whether fetched or not; the listener current
 // at delivery hears "show", "incentivized_result_complete" (rewarded ads), "hide", one a frame from
-// the next frame on; fetch gives "available"; offline, show and fetch give "failed".
+// the next frame on; fetch gives "available"; offline, show gives "failed" and fetch "fetched_failed".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,7 +80,7 @@ class HZAdKind {
 
 	public void Fetch(string tag) {
 		Engine.Print("[Heyzap] fetch " + kind + " ad (" + tag + ")" + (Offline ? " failed: network unreachable" : ""));
-		Send(tag, 0, Offline ? "failed" : "available");
+		Send(tag, 0, Offline ? "fetched_failed" : "available");
 	}
 
 	// One state a frame; a show sequence (r > 0) stops when a later show or hide started another.
