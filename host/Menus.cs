@@ -55,9 +55,11 @@ static class Menus
 			Build.Obj("stanga", root, -10, 0, 0.5f).AddComponent<MeshRenderer>();
 			Build.Box("loading", root, 0, 0, 0, 16, 9, Build.Buttons, 0.2f);
 		});
+		// Its backdrop stands well behind the buttons: under the race camera's turn, the buttons
+		// left of centre stand further away than the box, which does not turn with them.
 		Engine.RegisterPrefab("AudioMenu", root =>
 		{
-			Backdrop(root, 0.02f, 2.4f, 1.4f);
+			Backdrop(root, 0.1f, 2.4f, 1.4f);
 			Build.Box("StopMusic", root, -0.1f, 0.04f, 0, 0.1f, 0.05f);
 			Build.Box("PlayMusic", root, -0.1f, 0.04f, 0, 0.1f, 0.05f);
 			Build.Box("StopFx", root, 0.1f, 0.04f, 0, 0.1f, 0.05f);
