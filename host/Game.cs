@@ -76,10 +76,12 @@ public static class Game
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	// The screen point of an active object's collider (or of the object), as the main camera sees it;
-	// a prefab's copy answers to its prefab's name too.
+	// a prefab's copy answers to its prefab's name too. A frame runs first, so what the last command
+	// turned on has placed itself (its Start) before the aim is taken.
 	static bool Spot(string name, out Vector3 p)
 	{
 		p = Vector3.zero;
+		Engine.Frame();
 		GameObject go = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 		Camera cam = Camera.main;
 		if (go == null || cam == null)
