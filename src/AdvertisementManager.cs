@@ -56,6 +56,7 @@ public class AdvertisementManager : MonoBehaviour
     public void ShowFullScreenAdd(string bannerID)
     {
         // Offline state is recorded here so OnGUI draws the no-internet picture instead.
+        wifiActive = false;
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             wifiActive = true;

@@ -93,15 +93,14 @@ public class BotController : MonoBehaviour
 			inputer.accelerate = 0;
 		}
 		
-		// Pitch between 50 and 300 degrees means the car has tipped too far.
-		if (transform.localEulerAngles.x < 300 && transform.localEulerAngles.x > 50)
+		// Pitch between 50 and 300 degrees means the car has tipped too far: below 180 it is turned
+		// back toward 50, from 180 on toward 300.
+		if (transform.localEulerAngles.x < 180 && transform.localEulerAngles.x > 50)
 		{
 			transform.Rotate(Vector3.left * 3);	
 		}
 		
-		// Same range as the check above with the opposite rotation, so when both run in one frame
-		// the two corrections cancel.
-		if (transform.localEulerAngles.x > 50 && transform.localEulerAngles.x < 300)
+		if (transform.localEulerAngles.x >= 180 && transform.localEulerAngles.x < 300)
 		{
 			transform.Rotate(Vector3.left *-3);	
 		}

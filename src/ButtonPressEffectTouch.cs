@@ -62,7 +62,7 @@ public class ButtonPressEffectTouch : MonoBehaviour {
                         }
                     }
                     // Saat tombol dilepaskan ke default ulang
-                    if (touch.phase == TouchPhase.Ended) {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                         transform.localScale = new Vector3(scaleUp, scaleUp, scaleUp);
                     }
                 }

@@ -107,7 +107,7 @@ public class CustomTween : MonoBehaviour {
 		// point is sent as "position" instead.
 		if (customPath.Length == 1) 
 		{
-			tween.Add ("position", customPath);
+			tween.Add ("position", customPath[0]);
 		} 
 		else 
 		{

@@ -178,9 +178,9 @@ public class FbFunctions : MonoBehaviour {
     #region 4) WHEN ERROR OCCURES
 
     /// <summary>
-    /// Removes the retry handlers for feed, like check, user info and friends, so a later
-    /// successful login does not replay them, then raises errorMessage for listeners such as the
-    /// test screen.
+    /// Removes the retry handlers for feed, like check, user info, friends, score submit, scores and
+    /// invite, so a later successful login does not replay them, then raises errorMessage for
+    /// listeners such as the test screen.
     /// </summary>
     void ErrorOccured(string message) {
         logMessage += "\nLogin Error-> Remove events\n";
@@ -188,6 +188,9 @@ public class FbFunctions : MonoBehaviour {
         FbEvents.onLoginComplete -= CallLikePageAPI;
         FbEvents.onLoginComplete -= GetUserInfo;
         FbEvents.onLoginComplete -= GetFriendsInfo;
+        FbEvents.onLoginComplete -= SubmitScoreAPI;
+        FbEvents.onLoginComplete -= LoadFBScores;
+        FbEvents.onLoginComplete -= Invite;
 
         FbEvents.errorMessage(message);
     }
@@ -421,13 +424,14 @@ public class FbFunctions : MonoBehaviour {
     /// <summary>
     /// Works in two steps: an FB.API call returns JSON holding the image address, which
     /// Util.DeserializePictureURLString extracts, then LoadPictureEnumerator downloads it. On an
-    /// API error it only logs and returns, so the callback never runs.
+    /// API error it logs and a friend's callback gets a null texture, so the friend still counts.
     /// </summary>
     void  LoadPicture(string id, string url, LoadPictureCallback callback) {
         FB.API(url, HttpMethod.GET, result => {
             if (result.Error != null)
             {
                 Util.LogError(result.Error);
+                if (callback == FriendPictureCallback) callback(null, id);
                 return;
             }
             var imageUrl = Util.DeserializePictureURLString(result.Text);
@@ -502,16 +506,16 @@ public class FbFunctions : MonoBehaviour {
 
                 // Each friend is expected as {id, name, score:{data:[{score:N}]}}, and only the
                 // first score entry is read. For example, score.data[0].score = 1200 gives
-                // tempUser.score 1200, while a non-numeric value leaves 0 via TryParse.
+                // tempUser.score 1200, while a non-numeric or missing score leaves 0.
                 allFriends = (List<object>)msg["data"];
                 logMessage += "\n nr friends "+allFriends.Count;
                 if(allFriends.Count > 0) {
                     for(int x = 0; x < allFriends.Count; x ++) {
                         FbUser tempUser = new FbUser();
                         Dictionary<string, object> friendStat = (Dictionary<string, object>)allFriends[x];
-                        Dictionary<string, object> friendScore = (Dictionary<string, object>)friendStat["score"];
-                        List<object> finalScores = (List<object>)friendScore["data"];
-                        Dictionary<string, object> scores = (Dictionary<string, object>)finalScores[0];
+                        Dictionary<string, object> friendScore = friendStat.ContainsKey("score") ? (Dictionary<string, object>)friendStat["score"] : new Dictionary<string, object>();
+                        List<object> finalScores = friendScore.ContainsKey("data") ? (List<object>)friendScore["data"] : new List<object>();
+                        Dictionary<string, object> scores = finalScores.Count > 0 ? (Dictionary<string, object>)finalScores[0] : new Dictionary<string, object> { { "score", 0 } };
 
                         // Picture loads start here but finish later, after tempUser is added
                         // below, so FriendPictureCallback can find the friend by id.
@@ -601,6 +605,7 @@ public class FbFunctions : MonoBehaviour {
     public void LoadFBScores()
 
     {
+        FbEvents.onLoginComplete -= LoadFBScores;
         if (FB.IsLoggedIn) {
             logMessage += "\nLoad Facebook Scores";
             string fqlQuery = "/" + FB.AppId + "/scores?fields=score,user.limit(20)";
@@ -670,7 +675,7 @@ public class FbFunctions : MonoBehaviour {
 
     /// <summary>
     /// A "cancelled" key means the dialog was dismissed and a "request" key means it was sent; any
-    /// other reply, or a null result, reports false.
+    /// other reply, an empty or non-JSON one, or a null result, reports false.
     /// </summary>
     void CallbackInvite(FBResult result)
     {
@@ -682,7 +687,7 @@ public class FbFunctions : MonoBehaviour {
 
             Dictionary<string, object> responseObject =
                 Facebook.MiniJSON.Json.Deserialize(result.Text) 
-                    as Dictionary<string, object>;
+                    as Dictionary<string, object> ?? new Dictionary<string, object>();
 
             // Only whether each key exists matters; the value written here is never read.
             object poop = 0;

@@ -35,6 +35,10 @@ public class FbTestClass : MonoBehaviour {
         FbEvents.onErrorMessage += ErrorOnFacebookCall;
     }
 
+    void OnDestroy () {
+        FbEvents.onErrorMessage -= ErrorOnFacebookCall;
+    }
+
     // Update is called once per frame
     void Update () {
 	
@@ -130,7 +134,7 @@ public class FbTestClass : MonoBehaviour {
 
     /// <summary>
     /// Detaches every result handler so none lingers after a failed call; this handler itself stays
-    /// subscribed.
+    /// subscribed until the screen is destroyed.
     /// </summary>
     void ErrorOnFacebookCall(string message) {
         FbFunctions.logMessage += "\n\n Error on facebook call";

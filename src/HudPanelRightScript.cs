@@ -42,11 +42,10 @@ public class HudPanelRightScript : MonoBehaviour
 
         newPos = cameraRef.camera.WorldToScreenPoint(this.transform.position);
 
-        // The rect is taken from renderer bounds and then multiplied by localScale.x on both axes,
-        // so non-uniform scale is not reflected.
+        // The rect is taken from renderer bounds and then multiplied by the local x and y scale.
         panelSize = GUIRectWithObject(this.gameObject);
         panelSize.width *= this.transform.localScale.x;
-        panelSize.height *= this.transform.localScale.x;
+        panelSize.height *= this.transform.localScale.y;
         
         // Matches on the enum name; renaming a Pozitii member without updating its case falls to
         // default and places the panel at the screen origin.
@@ -61,14 +60,13 @@ public class HudPanelRightScript : MonoBehaviour
                 break;
 
             case "JosDreapta":
-                // Bottom corners subtract half the height from distInaltime, unlike top corners
-                // which add it inward: with distInaltime 20 and height 100 the centre sits at y =
-                // -30.
-                panel2DPos = new Vector2(screenWidth - distLatime - panelSize.width/2 , distInaltime - panelSize.height/2);
+                // Bottom corners add half the height to distInaltime, as top corners move it
+                // inward: with distInaltime 20 and height 100 the centre sits at y = 70.
+                panel2DPos = new Vector2(screenWidth - distLatime - panelSize.width/2 , distInaltime + panelSize.height/2);
                 break;
 
             case "JosStanga":
-                panel2DPos = new Vector2(distLatime + panelSize.width/2, distInaltime - panelSize.height/2);
+                panel2DPos = new Vector2(distLatime + panelSize.width/2, distInaltime + panelSize.height/2);
                 break;
 
             default:

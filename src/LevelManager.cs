@@ -616,7 +616,7 @@ public class LevelManager : MonoBehaviour
 		controlsLeft.SetActive(false);
 		controlsRight.SetActive(false);
 		
-		if ( masina.transform.position.x > distantaLevel[nivelCurent] )
+		if ( masina.transform.position.x > distantaLevel[nivelCurent] && !CarController.destroyCar )
 		{
 			playerWin = true;
 			StartCoroutine("CountdownCheckWin");
@@ -630,7 +630,7 @@ public class LevelManager : MonoBehaviour
 			}
 		}
 		
-		if (bot.transform.position.x > distantaLevel[nivelCurent] || CarController.destroyCar )
+		else if (bot.transform.position.x > distantaLevel[nivelCurent] || CarController.destroyCar )
 		{
 			botWin = true;
 			StartCoroutine("CountdownCheckLost");

@@ -198,8 +198,7 @@ public class LevelSelectManager : MonoBehaviour {
             {
                 for (int i = 0; i < Input.touchCount; i++)
                 {
-                    // Every pass reads touch 0, so extra fingers only repeat the same hit test.
-                    Touch touch = Input.GetTouch(0);
+                    Touch touch = Input.GetTouch(i);
                     Ray ray = mainCamera.camera.ScreenPointToRay(touch.position);
 
 					// Only layer 12 is tested, the button layer; the PC branch finds the same
@@ -208,7 +207,7 @@ public class LevelSelectManager : MonoBehaviour {
 					{
                             // Reacts on release, so a press that slides off a button does not
                             // trigger it.
-                            if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                            if (Input.GetTouch(i).phase == TouchPhase.Ended)
                             {
                                 Buttons();
                             }

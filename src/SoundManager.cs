@@ -43,8 +43,7 @@ public class SoundManager : MonoBehaviour {
 	public static void SetSoundState()
 	{
 		
-		// Starts false, so the first call turns sound on and each further call flips it; turning
-		// sound off leaves managerEngineVolume at its previous value.
+		// Starts false, so the first call turns sound on and each further call flips it.
 		soundOn = !soundOn;
 		
 		if(soundOn)
@@ -60,6 +59,8 @@ public class SoundManager : MonoBehaviour {
 			managerFxVolume = 0.0f;
 			
 			managerSoundVolume = 0.0f;
+			
+			managerEngineVolume = 0.0f;
 		}
 	}
 	
@@ -177,6 +178,7 @@ public class SoundManager : MonoBehaviour {
 			if(!_fadeIn)
 			{
 				StartLoopSound(loop);
+				return;
 			}
 				
 			// If music is already playing, the new clip waits in soundName while the old loop
@@ -198,7 +200,7 @@ public class SoundManager : MonoBehaviour {
 			}
 		}
 		catch{
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + sound);
 		}
 	}
 
@@ -220,7 +222,7 @@ public class SoundManager : MonoBehaviour {
 			engineAudioSource.Play();
 		}
 		catch{
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + sound);
 		}
 	}
 
@@ -259,7 +261,7 @@ public class SoundManager : MonoBehaviour {
 			// stopFxCollisionSounds pauses it.
 			fxCollisionAudioSource.clip = (AudioClip)soundName;
 			fxCollisionAudioSource.volume = 0;
-			fxCollisionAudioSource.loop = true;
+			fxCollisionAudioSource.loop = loop;
 			fxCollisionAudioSource.volume = _maxVolume * managerSoundVolume;
 			fxCollisionAudioSource.Play();
 		}

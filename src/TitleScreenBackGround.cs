@@ -46,9 +46,8 @@ public class TitleScreenBackGround : MonoBehaviour {
 		// copy goes to 1400, and at x 600 the fourth goes to 2100.
 		if(player.transform.position.x >= 300 * countMesh && !generated)
 		{
-			Material material = Resources.Load("Mountains/Mesh1",typeof(Material)) as Material;	
 			meshToGenerate = Instantiate(Resources.Load("Mesh_HighLands")) as GameObject;
-			meshToGenerate.renderer.material = material;
+			meshToGenerate.renderer.material = newMat;
 			meshToGenerate.transform.parent = transform;
 			meshToGenerate.transform.position = new Vector3((countMesh+1) * 700,-120,476);
 			generated = true;

@@ -128,16 +128,25 @@ public class HelperTests
 
 		Play.Start("Level1", prefs: Play.PrefsFile("FirstTime=0"));
 		Play.Do("wait 5", "hold UpArrow 1");
-		// 20 px from the top corners; the panel's half size is its screen size scaled by its x scale (0.3).
+		// 20 px from the top corners; the panel's half size is its screen size scaled by its x and y
+		// scale (0.3, 0.08).
 		Vector3 left = OnScreen("DistancePanel"), right = OnScreen("DamagePanel");
 		Assert.InRange(left.x, 20 + 27, 20 + 29);
-		Assert.InRange(left.y, 700 - 8, 700 - 7);
+		Assert.InRange(left.y, 700 - 2.5f, 700 - 1.5f);
 		Near(new Vector3(1280 - left.x, left.y, 1), right);
 		Play.Do("tap Pause", "wait 0.1");
 		Near(new Vector3(1280, 720, 0.4f), OnScreen("SoundCorner"));
 		GameObject.Find("SoundCorner").transform.localPosition = Vector3.zero;
 		Play.Do("wait 0.1");
 		Near(new Vector3(1280, 720, 0.4f), OnScreen("SoundCorner"));
+
+		// Set for the bottom corners, the panels stand as far inside the screen from below.
+		Play.Start("Level1", prefs: Play.PrefsFile("FirstTime=0"));
+		Play.Find<HudPanelRightScript>("DistancePanel").positions = HudPanelRightScript.Pozitii.JosStanga;
+		Play.Find<HudPanelRightScript>("DamagePanel").positions = HudPanelRightScript.Pozitii.JosDreapta;
+		Play.Do("wait 0.1");
+		Near(new Vector3(left.x, 720 - left.y, 1), OnScreen("DistancePanel"));
+		Near(new Vector3(right.x, 720 - right.y, 1), OnScreen("DamagePanel"));
 	}
 
 	// J22: the race's scenery (trees, spinning coins, smoke force, the kept cursor manager, no

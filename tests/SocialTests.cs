@@ -123,7 +123,7 @@ public class SocialTests
 			"press Invite", "wait 0.3", "type 1234", "press SubmitScore", "wait 0.3");
 		log = FbFunctions.logMessage;
 		Assert.DoesNotContain("FB.Init", log);
-		Assert.Contains("FRIENDS \n Maria Pop 3400\n Dan Ionescu 800\n Ioana Radu 2100", log);
+		Assert.Contains("FRIENDS \n Maria Pop 3400\n Dan Ionescu 0\n Ioana Radu 2100", log);
 		foreach (MeshRenderer friend in screen.friendsPictures) Assert.NotNull(friend.material.mainTexture);
 		Assert.Contains("IS LIKED -> True", log);
 		Assert.Contains("Username: Alex Driver score 1250", log);
@@ -175,15 +175,16 @@ public class SocialTests
 		NoException();
 	}
 
-	// J16 error path signed in: with the network gone, the invite reports not sent and the like
-	// check raises the error event.
+	// J16 error path signed in: with the network gone, the friends still load without their
+	// pictures, the invite reports not sent and the like check raises the error event.
 	[Fact]
 	public void FbCallsFailingAfterLogin_ReportFailure()
 	{
 		Play.Start("FbTest");
-		Play.Do("press Share", "wait 0.3");
+		Play.Do("press Share", "wait 0.3", "press Clear", "press LoadFriends");
 		Application.internetReachability = NetworkReachability.NotReachable;
-		Play.Do("press Clear", "press Invite", "wait 0.3", "press Page Liked?", "wait 0.3");
+		Play.Do("press Invite", "wait 0.3", "press Page Liked?", "wait 0.3");
+		Assert.Contains("FRIENDS \n Maria Pop 3400\n Dan Ionescu 0\n Ioana Radu 2100", FbFunctions.logMessage);
 		Assert.Contains("Invite Complete -> result:False", FbFunctions.logMessage);
 		Assert.Contains("Error on facebook call\n Error Like Page Response", FbFunctions.logMessage);
 		NoException();

@@ -9,7 +9,7 @@ using System.Net;
 namespace UnityEngine
 {
 	public enum KeyCode { Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, LeftAlt }
-	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum CursorMode { Auto }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK: FB answers each call through FBResult on a later frame, from a
 // small graph (graph.json, shipped beside this file) that the game's posts change (scores,
-// requests). Offline every call fails with an Error (Text the error body {"error":{"message":...}});
-// each call prints a "[FB] ..." line.
+// requests); a friend with no score has never posted one. Offline every call fails with an Error
+// (Text the error body {"error":{"message":...}}); each call prints a "[FB] ..." line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -110,13 +110,15 @@ public static class FB {
 			int limit;
 			if (!args.TryGetValue("limit", out arg) || !int.TryParse(arg, out limit)) limit = int.MaxValue;
 			foreach (Dictionary<string, object> f in L("friends"))
-				if (data.Count < limit) data.Add(Obj("id", f["id"], "name", f["name"], "score", Obj("data", new List<object> { Obj("score", f["score"]) })));
+				if (data.Count < limit) data.Add(f.ContainsKey("score") ? Obj("id", f["id"], "name", f["name"], "score", Obj("data", new List<object> { Obj("score", f["score"]) }))
+					: Obj("id", f["id"], "name", f["name"]));
 			return J(Obj("data", data));
 		}
 		if (path == AppId + "/scores") {
 			List<object> people = new List<object>(L("friends"));
 			people.Add(User);
-			foreach (Dictionary<string, object> p in people) data.Add(Obj("score", p["score"], "user", Obj("id", p["id"], "name", p["name"])));
+			foreach (Dictionary<string, object> p in people)
+				if (p.ContainsKey("score")) data.Add(Obj("score", p["score"], "user", Obj("id", p["id"], "name", p["name"])));
 			data.Sort((a, b) => Convert.ToInt64(((Dictionary<string, object>)b)["score"]).CompareTo(Convert.ToInt64(((Dictionary<string, object>)a)["score"])));
 			return J(Obj("data", data));
 		}
