@@ -109,9 +109,12 @@ public static class FB {
 		if (path == "me/friends") {
 			int limit;
 			if (!args.TryGetValue("limit", out arg) || !int.TryParse(arg, out limit)) limit = int.MaxValue;
-			foreach (Dictionary<string, object> f in L("friends"))
-				if (data.Count < limit) data.Add(f.ContainsKey("score") ? Obj("id", f["id"], "name", f["name"], "score", Obj("data", new List<object> { Obj("score", f["score"]) }))
-					: Obj("id", f["id"], "name", f["name"]));
+			foreach (Dictionary<string, object> f in L("friends")) {
+				if (data.Count == limit) break;
+				Dictionary<string, object> friend = Obj("id", f["id"], "name", f["name"]);
+				if (f.ContainsKey("score")) friend["score"] = Obj("data", new List<object> { Obj("score", f["score"]) });
+				data.Add(friend);
+			}
 			return J(Obj("data", data));
 		}
 		if (path == AppId + "/scores") {
