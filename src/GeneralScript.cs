@@ -38,11 +38,6 @@ public class GeneralScript : MonoBehaviour
 
     [HideInInspector]
     public int totalCoinsForSpent;
-    /// <summary>
-    /// Never assigned in this class; the instance field listenerInterstitial below is the one that
-    /// handles interstitial states.
-    /// </summary>
-    private static HZInterstitialAd.AdDisplayListener di;
 
     public static bool isPc = true;
     public static int level = 1;

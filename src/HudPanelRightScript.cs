@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -24,7 +23,6 @@ public class HudPanelRightScript : MonoBehaviour
     private Rect panelSize;
     private Vector2 panel2DPos;
     private GameObject panelBack;
-    private static Dictionary<string, int> dn;
 	
     public float distLatime;
     public float distInaltime;
