@@ -227,7 +227,6 @@ public class CustomTween : MonoBehaviour {
 				AdvertisementManager.CloseBannerAds();
 			}
 			Application.LoadLevel("Interfaces");
-			GameObject Maincam=GameObject.Find("Main Camera");
 		} else if(!generalPlay.playButton) {
 			//Play scena Interfete la trecere
 			if (generalPlay.buttonPress == "Continue") {
@@ -271,7 +270,7 @@ public class CustomTween : MonoBehaviour {
 			}
 			if (generalPlay.buttonPress == "Upgrade(Clone)")
 			{
-				UnityEngine.Object.Destroy(GameObject.Find(generalScript.currentInterface + "(Clone)"));
+				Destroy(GameObject.Find(generalScript.currentInterface + "(Clone)"));
 				Destroy (GameObject.Find ("Title(Clone)"));
 				if(!GeneralScript.isPc){
 					AdvertisementManager.CloseBannerAds();
@@ -330,7 +329,7 @@ public class CustomTween : MonoBehaviour {
 				else if(generalScript.currentInterface == "LevelSelect")
 				{
 					Invoke("showTitle", 0.2f);
-					UnityEngine.Object.Destroy(GameObject.Find("LevelSelect(Clone)"));
+					Destroy(GameObject.Find("LevelSelect(Clone)"));
 					generalScript.currentInterface = "TitleScreen";
 					GameObject.Find("Main Camera").transform.position = new Vector3(-2.268342f,0.453996f,1.232891f);
 					GameObject.Find("Main Camera").transform.rotation = Quaternion.Euler(12.93f,0f,0.4361972f);
@@ -394,7 +393,7 @@ public class CustomTween : MonoBehaviour {
 			}
 			GameObject cameraObj = GameObject.Find("Main Camera");
 			buttonManager.setCamera(cameraObj);
-			UnityEngine.Object.Destroy(GameObject.Find(generalScript.currentInterface + "(Clone)"));
+			Destroy(GameObject.Find(generalScript.currentInterface + "(Clone)"));
 			if(!GeneralScript.isPc){
 				ButtonsManager.interfataDeschisa = true;
 				// && binds tighter than ||, so hitMenu alone is enough to remove the ad
@@ -403,7 +402,7 @@ public class CustomTween : MonoBehaviour {
 				   && LevelManager.numeMenuPress == "withoutAD" || LevelManager.hitMenu)
 				{
                     print("destroy adsbg");
-					UnityEngine.Object.Destroy (GameObject.Find ("AdsBg(Clone)"));
+					Destroy (GameObject.Find ("AdsBg(Clone)"));
 					ButtonsManager.interfataDeschisa =false;
 				}
 

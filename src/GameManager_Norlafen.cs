@@ -50,7 +50,7 @@ public class GameManager_Norlafen : MonoBehaviour {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Default"))) {
                 // Spawned copies carry the "(Clone)" suffix, so both names are matched.
-                if (hit.collider.name == "Play_btn" || hit.collider.name == string.Concat("Play_btn(Clone)")) {
+                if (hit.collider.name == "Play_btn" || hit.collider.name == "Play_btn(Clone)") {
 					try{
 						url = Application.absoluteURL.Split ('/')[2].Replace ("www.",string.Empty);
 					}
@@ -61,14 +61,14 @@ public class GameManager_Norlafen : MonoBehaviour {
 	
 	                Application.LoadLevel( GoToSceneName );
 				}
-				if (hit.collider.name == "MoreGames_btn" || hit.collider.name == string.Concat("MoreGames_btn(Clone)")) {
+				if (hit.collider.name == "MoreGames_btn" || hit.collider.name == "MoreGames_btn(Clone)") {
 					try{
 						url = Application.absoluteURL.Split ('/')[2].Replace ("www.",string.Empty);
 					}
 					catch{
 						url = Application.absoluteURL;
 					}
-					Application.ExternalEval("parent.location.href="+ string.Concat("'http://www.norlafen.com/?utm_source=",WWW.EscapeURL(url ?? string.Empty), "&utm_medium=Norlafen-Preloader&utm_campaign=Truck-Attack'"));
+					Application.ExternalEval("parent.location.href='http://www.norlafen.com/?utm_source=" + WWW.EscapeURL(url ?? string.Empty) + "&utm_medium=Norlafen-Preloader&utm_campaign=Truck-Attack'");
 					GA.API.Design.NewEvent("Hit:NorlafenPreloader");
 				}
             }

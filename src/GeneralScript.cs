@@ -111,7 +111,7 @@ public class GeneralScript : MonoBehaviour
         }
        
        
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Fixed title-screen camera pose; the loading and title prefabs below are parented to this
         // camera, so they move with it.

@@ -12,7 +12,7 @@ public class Logo_Norlafen : MonoBehaviour
 	void Start ()
 	{
 		// Update relies on this object having a camera.
-		mainCamera = GameObject.Find("Main Camera") as GameObject;
+		mainCamera = GameObject.Find("Main Camera");
 	}
 	
 	// Update is called once per frame
@@ -25,7 +25,7 @@ public class Logo_Norlafen : MonoBehaviour
             //Main Camera
 			if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("ButoaneInterfete"))) 
 			{
-                if (hit.collider.name == "NorlafenLogo" || hit.collider.name == string.Concat("NorlafenLogo(Clone)")) 
+                if (hit.collider.name == "NorlafenLogo" || hit.collider.name == "NorlafenLogo(Clone)") 
 				{
 					try{
 						url = Application.absoluteURL.Split ('/')[2].Replace ("www.",string.Empty);
@@ -35,7 +35,7 @@ public class Logo_Norlafen : MonoBehaviour
 					}
 					// The domain is escaped so it cannot break the query string; a null URL
 					// becomes empty.
-					Application.ExternalEval("parent.location.href="+ string.Concat("'http://www.norlafen.com/?utm_source=",WWW.EscapeURL(url ?? string.Empty), "&utm_medium=Logo&utm_campaign=Truck-Attack'"));
+					Application.ExternalEval("parent.location.href='http://www.norlafen.com/?utm_source=" + WWW.EscapeURL(url ?? string.Empty) + "&utm_medium=Logo&utm_campaign=Truck-Attack'");
 				}
             }
         }	

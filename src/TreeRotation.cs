@@ -7,7 +7,7 @@ public class TreeRotation : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		float angle = (float)Random.Range(0,360);
+		float angle = Random.Range(0,360);
 		transform.localEulerAngles = new Vector3(270,angle,0);
 	}
 }
