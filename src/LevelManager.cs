@@ -620,7 +620,7 @@ public class LevelManager : MonoBehaviour
 		{
 			playerWin = true;
 			StartCoroutine("CountdownCheckWin");
-			if (GeneralScript.level<30)
+			if (GeneralScript.level<nrLevels)
 			{
 				GA.API.Design.NewEvent("LevelComplete:Level_"+GeneralScript.level);
 				

@@ -73,13 +73,13 @@ public class LevelSelectManager : MonoBehaviour {
                 if (GeneralScript.level >= 11 && GeneralScript.level < 21)
             {
                 worldWin = 2;
-                levelWin = GeneralScript.level - (worldWin - 1) * 10;
+                levelWin = GeneralScript.level - (worldWin - 1) * nrLevels;
             }
             else
                     if (GeneralScript.level >= 21 && GeneralScript.level < 31)
             {
                 worldWin = 3;
-                levelWin = GeneralScript.level - (worldWin - 1) * 10;
+                levelWin = GeneralScript.level - (worldWin - 1) * nrLevels;
             }
 
         else
@@ -88,7 +88,7 @@ public class LevelSelectManager : MonoBehaviour {
                             print("you completeted the game");
                 GeneralScript.gameCompleted = 1;
                 worldWin = 3;
-                            levelWin = 10;
+                            levelWin = nrLevels;
                         }
 
         //instantiate and position back button
@@ -401,11 +401,11 @@ public class LevelSelectManager : MonoBehaviour {
         starpart3.SetActive(false);// last star is deactivated by default
 
         // Global level index, e.g. world 3 button 4 gives starKeeper[24].
-        if (GeneralScript.starKeeper[(w - 1) * 10 + countLevels] == 1)
+        if (GeneralScript.starKeeper[(w - 1) * nrLevels + countLevels] == 1)
             starpart1.SetActive(true);// there is your earned stars
-        else if (GeneralScript.starKeeper[(w - 1) * 10 + countLevels] == 2)
+        else if (GeneralScript.starKeeper[(w - 1) * nrLevels + countLevels] == 2)
         starpart2.SetActive(true);// there is your earned stars
-        else if (GeneralScript.starKeeper[(w - 1) * 10 + countLevels] == 3)
+        else if (GeneralScript.starKeeper[(w - 1) * nrLevels + countLevels] == 3)
         starpart3.SetActive(true);// there is your earned stars
         else
             acquirenStarPart.SetActive(false);// there is no star
@@ -438,7 +438,7 @@ public class LevelSelectManager : MonoBehaviour {
                     // The upgrade button only appears after a level has been picked.
                     upgrade_btn.SetActive(true);
 					 currentworld = j;
-                    currentlevel = ((j - 1) * 10) + i;
+                    currentlevel = ((j - 1) * nrLevels) + i;
 
                     //play sound
                     GeneralScript.soundManagerRef.AddFxSound("hitbutton", false, 1);
