@@ -690,12 +690,12 @@ public class FbFunctions : MonoBehaviour {
                     as Dictionary<string, object> ?? new Dictionary<string, object>();
 
             // Only whether each key exists matters; the value written here is never read.
-            object poop = 0;
+            object value = 0;
             
-            if (responseObject.TryGetValue ("cancelled", out poop)) {
+            if (responseObject.TryGetValue ("cancelled", out value)) {
                 logMessage += "\nRequest cancelled";            
             }
-            else if (responseObject.TryGetValue ("request", out poop)) {
+            else if (responseObject.TryGetValue ("request", out value)) {
                 logMessage += "\nRequest sent";  
                 isSent = true;
             }

@@ -137,11 +137,11 @@ public class GeneralScript : MonoBehaviour
         if (!isPc)
         {
             
-            GameObject gunscreen = Instantiate(Resources.Load("AdsBg")) as GameObject;
-            gunscreen.transform.parent = GameObject.Find("Main Camera").transform;
-            gunscreen.transform.localPosition = new Vector3(0f, 0f, 0.31f);
-            gunscreen.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-            gunscreen.transform.localEulerAngles = Vector3.zero;
+            GameObject adsBg = Instantiate(Resources.Load("AdsBg")) as GameObject;
+            adsBg.transform.parent = GameObject.Find("Main Camera").transform;
+            adsBg.transform.localPosition = new Vector3(0f, 0f, 0.31f);
+            adsBg.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+            adsBg.transform.localEulerAngles = Vector3.zero;
             adsManager.ShowFullScreenAdd(AdmobAd.bannerPreloader);
             ButtonsManager.interfataDeschisa = true;
         }
