@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public partial class ButtonsManager : MonoBehaviour {
+public class ButtonsManager : MonoBehaviour {
 	/// <summary>
 	/// Static, so any script can see that a popup or overlay is open and Escape must not open
 	/// another.
